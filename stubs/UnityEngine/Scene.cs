@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		public Component[] GetComponents (Type type) => this.components.Where (type.IsInstanceOfType).ToArray ();
 
-		public Component GetComponent (Type type) => this.GetComponents (type).FirstOrDefault ();
+		public Component GetComponent (Type type) => this.components.Find (type.IsInstanceOfType);
 
 		public static GameObject Find (String name) => Transform.Find (null, name)?.gameObject;
 
