@@ -97,7 +97,7 @@ public static class Program
 	}
 
 	// Calls the message's method on every script in the scene, as Unity does.
-	static void Send (String message)
+	public static void Send (String message)
 	{
 		foreach (var script in GameObject.sceneObjects.SelectMany (o => o.GetComponents (typeof(MonoBehaviour))).ToList ()) {
 			script.GetType ().GetMethod (message)?.Invoke (script, null);

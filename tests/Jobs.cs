@@ -1,5 +1,6 @@
 // Each test loads the example's scene and plays input lines through its loop, as the program does.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -43,8 +44,24 @@ public class Jobs
 		Assert.Equal ((-1f, -1f), (control.controlCollective, control.controlYaw));
 		Play ("d");
 		Assert.Equal ((0f, 1f), (control.controlCollective, control.controlYaw));
-		Assert.EndsWith ("input method: joystick", Play ("i,Horizontal=0.25,Vertical=0.5,Mouse Y=1"));
+		Assert.EndsWith ("input method: joystick", Play ("i"));
+		Play ("Horizontal=0.25,Vertical=0.5,Mouse Y=1");
 		Assert.Equal ((0.25f, 0.5f), (control.controlRoll, control.controlPitch));
+	}
+
+	[Fact]
+	public void ATapCountsOnceInAFrameOfTwoOrNoPhysicsSteps ()
+	{
+		var control = Helo<flightControl> ();
+		var model = Helo<mechanics> ();
+		Input.keysDown = new HashSet<String> { "i", "f", "r" };
+		Program.Send ("FixedUpdate");
+		Program.Send ("FixedUpdate");
+		Program.Send ("Update");
+		Assert.Equal ((false, false), (control.useMouse, model.flightModelSimple));
+		Application.isLoadingLevel = false;
+		Program.Send ("Update");
+		Assert.Equal ((true, true, true), (control.useMouse, model.flightModelSimple, Application.isLoadingLevel));
 	}
 
 	[Fact]
@@ -53,7 +70,8 @@ public class Jobs
 		Assert.EndsWith ("flight model: simple | input method: mouse", Play ("Mouse Y=-0.5"));
 		Assert.Equal (" F: 1.5 B: 0.5 L: 1 R: 1", LastLog ());
 		Program.Load ();
-		Assert.Contains ("flight model: advanced", Play ("f,Mouse Y=-0.5"));
+		Assert.Contains ("flight model: advanced", Play ("f"));
+		Play ("Mouse Y=-0.5");
 		Assert.Equal (" F: 1.25 B: 0.75 L: 1 R: 1", LastLog ());
 		var altitudes = new[] { "50,w", "50", "50,s" }.Select (line => {
 			Program.Load ();

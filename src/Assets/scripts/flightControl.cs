@@ -19,16 +19,16 @@ public class flightControl : MonoBehaviour
 	public virtual void Update ()
 	{
 		Screen.lockCursor = true;
-	}
-	
-	public virtual void FixedUpdate ()
-	{
 		if (Input.GetKeyDown ("r")) {
 			Application.LoadLevel (Application.loadedLevel);
 		}
 		if (Input.GetKeyDown ("i")) {
 			useMouse = !(useMouse);
 		}
+	}
+	
+	public virtual void FixedUpdate ()
+	{
 		if (useMouse) {
 			this.controlRoll = Mathf.Clamp (Input.GetAxis ("Mouse X"), -1, 1);
 			this.controlPitch = Mathf.Clamp (Input.GetAxis ("Mouse Y") * -1, -1, 1);

@@ -39,11 +39,15 @@ public class mechanics : MonoBehaviour
 		swashplateRight = this.transform.Find ("rotor/swashplateRight");
 	}
 	
-	public virtual void FixedUpdate ()
+	public virtual void Update ()
 	{
 		if (Input.GetKeyDown ("f")) {
 			flightModelSimple = !(flightModelSimple);
 		}
+	}
+	
+	public virtual void FixedUpdate ()
+	{
 		float frontCyclicCoeff = 1;
 		float backCyclicCoeff = 1;
 		float leftCyclicCoeff = 1;
