@@ -36,8 +36,8 @@ public class hud : MonoBehaviour
 		heloFlightData = (flightData)GameObject.Find ("helo").transform.GetComponent (typeof(flightData));
 		heloFlightControl = (flightControl)GameObject.Find ("helo").transform.GetComponent (typeof(flightControl));
 		var heloCam = (Camera)GameObject.Find ("helo/cam").GetComponent (typeof(Camera));
-		var hud_cam = (Camera)this.transform.Find ("cam").GetComponent (typeof(Camera));
-		hud_cam.orthographicSize = 1.25f * Mathf.Tan (heloCam.fieldOfView / 2 * Mathf.Deg2Rad);
+		var hudCam = (Camera)this.transform.Find ("cam").GetComponent (typeof(Camera));
+		hudCam.orthographicSize = 1.25f * Mathf.Tan (heloCam.fieldOfView / 2 * Mathf.Deg2Rad);
 		this.hud_cam = this.transform.Find ("cam");
 		this.hud_light = this.transform.Find ("light");
 		this.hud_aoa = this.transform.Find ("aoa");
@@ -63,16 +63,14 @@ public class hud : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		hud_azimuth.text = ("AZT\n" + (Mathf.Round (heloFlightData.azimuth) % 360).ToString ("000"));
-		hud_pitch_reader.text = (heloFlightData.pitch.ToString ("000.00") + " PITCH");
-		hud_roll_reader.text = (heloFlightData.roll.ToString ("000.00") + " ROLL ");
-		hud_alt_reader.text = ("ALT " + heloFlightData.altitude.ToString ("0000.00"));
-		hud_speed_reader.text = ("SPD " + heloFlightData.speedHorizontal.ToString ("000.00"));
-		hud_vspeed_reader.text = ("VSPD " + heloFlightData.speedVertical.ToString ("000.00"));
-		flightModelText.text = ("flight model:\n" + ((!heloMechanics.flightModelSimple) ? "advanced" : "simple"));
-		inputMethodText.text = ("input method:\n" + ((!heloFlightControl.useMouse) ? "joystick" : "mouse"));
-		float fpvHorizontal;
-		float fpvVertical;
+		hud_azimuth.text = "AZT\n" + (Mathf.Round (heloFlightData.azimuth) % 360).ToString ("000");
+		hud_pitch_reader.text = heloFlightData.pitch.ToString ("000.00") + " PITCH";
+		hud_roll_reader.text = heloFlightData.roll.ToString ("000.00") + " ROLL ";
+		hud_alt_reader.text = "ALT " + heloFlightData.altitude.ToString ("0000.00");
+		hud_speed_reader.text = "SPD " + heloFlightData.speedHorizontal.ToString ("000.00");
+		hud_vspeed_reader.text = "VSPD " + heloFlightData.speedVertical.ToString ("000.00");
+		flightModelText.text = "flight model:\n" + (heloMechanics.flightModelSimple ? "simple" : "advanced");
+		inputMethodText.text = "input method:\n" + (heloFlightControl.useMouse ? "mouse" : "joystick");
 		// AOA level
 		var pitch = this.hud_aoa_level_basePos.y - heloFlightData.pitch / 36;
 		var aoaLevelPos = hud_aoa_level.localPosition;
@@ -93,8 +91,8 @@ public class hud : MonoBehaviour
 		rollLevelRot.eulerAngles = rollLevelEuler;
 		hud_roll_level.localRotation = rollLevelRot;
 		// FPV
-		fpvHorizontal = heloFlightData.fpvHorizontal;
-		fpvVertical = heloFlightData.fpvVertical;
+		var fpvHorizontal = heloFlightData.fpvHorizontal;
+		var fpvVertical = heloFlightData.fpvVertical;
 		fpvHorizontal = Mathf.Clamp (fpvHorizontal, -89.999f, 89.999f);
 		fpvVertical = Mathf.Clamp (fpvVertical, -89.999f, 89.999f);
 		fpvHorizontal = Mathf.Tan (fpvHorizontal * Mathf.Deg2Rad);
