@@ -95,20 +95,20 @@ public class mechanics : MonoBehaviour
 			leftCyclicCoeff += rollAngleCoeff;
 			rightCyclicCoeff += rollAngleCoeff * -1;
 		}
-		float callocation = 1;
+		float liftCoeff = 1;
 		float dRange = 1 - heloFlightData.altitude / 5;
 		dRange = Mathf.Clamp (dRange, 0, 1);
 		dRange *= dRange;
-		callocation += dRange * 0.25f;
+		liftCoeff += dRange * 0.25f;
 		float fRange = heloFlightData.speedHorizontal / 20;
 		fRange = Mathf.Clamp (fRange, 0, 1);
 		fRange *= fRange;
-		callocation += fRange * 0.25f;
-		float impulse = enginePower * callocation / 4;
+		liftCoeff += fRange * 0.25f;
+		float impulse = enginePower * liftCoeff / 4;
 		helo.rigidbody.AddForceAtPosition (swashplateFront.up * impulse * frontCyclicCoeff, swashplateFront.position, ForceMode.Force);
 		helo.rigidbody.AddForceAtPosition (swashplateBack.up * impulse * backCyclicCoeff, swashplateBack.position, ForceMode.Force);
 		helo.rigidbody.AddForceAtPosition (swashplateLeft.up * impulse * leftCyclicCoeff, swashplateLeft.position, ForceMode.Force);
 		helo.rigidbody.AddForceAtPosition (swashplateRight.up * impulse * rightCyclicCoeff, swashplateRight.position, ForceMode.Force);
-		print (string.Empty + " F: " + frontCyclicCoeff + " B: " + backCyclicCoeff + " L: " + leftCyclicCoeff + " R: " + rightCyclicCoeff);
+		print (" F: " + frontCyclicCoeff + " B: " + backCyclicCoeff + " L: " + leftCyclicCoeff + " R: " + rightCyclicCoeff);
 	}
 }
