@@ -23,7 +23,7 @@ public class flightControl : MonoBehaviour
 			Application.LoadLevel (Application.loadedLevel);
 		}
 		if (Input.GetKeyDown ("i")) {
-			useMouse = !(useMouse);
+			useMouse = !useMouse;
 		}
 	}
 	

@@ -42,7 +42,7 @@ public class mechanics : MonoBehaviour
 	public virtual void Update ()
 	{
 		if (Input.GetKeyDown ("f")) {
-			flightModelSimple = !(flightModelSimple);
+			flightModelSimple = !flightModelSimple;
 		}
 	}
 	
